@@ -2838,6 +2838,7 @@ namespace Diffinity
 			PropertyChanged(this, new PropertyChangedEventArgs("WindowPosTop"));
 			PropertyChanged(this, new PropertyChangedEventArgs("WindowWidth"));
 			PropertyChanged(this, new PropertyChangedEventArgs("WindowHeight"));
+			PropertyChanged(this, new PropertyChangedEventArgs("SplitterWidth"));
 			PropertyChanged(this, new PropertyChangedEventArgs("SplitterPosition"));
 			PropertyChanged(this, new PropertyChangedEventArgs("ShowToolbar"));
 			PropertyChanged(this, new PropertyChangedEventArgs("ShowStatusbar"));
@@ -2880,6 +2881,7 @@ namespace Diffinity
 			PropertyChanged(this, new PropertyChangedEventArgs("SuppressProgressDialog"));
 			PropertyChanged(this, new PropertyChangedEventArgs("TabSize"));
 			PropertyChanged(this, new PropertyChangedEventArgs("Font"));
+			PropertyChanged(this, new PropertyChangedEventArgs("FontSize"));
 			PropertyChanged(this, new PropertyChangedEventArgs("HighlightLineWithCaret"));
 			PropertyChanged(this, new PropertyChangedEventArgs("SelectionHighlightingInThumbnail"));
 			PropertyChanged(this, new PropertyChangedEventArgs("SelectionHighlightingInText"));
@@ -3558,6 +3560,7 @@ namespace Diffinity
 			case 709036730: m_folderDiffUseIgnoreFiles = ParseBool(value); break;
 			case 1812473266: m_folderDiffShowOverwritePrompt = ParseBool(value); break;
 			case 1741238994: m_folderDiffShowDeletePrompt = ParseBool(value); break;
+			case 1860181215: Enum.TryParse(value.ToString(), out m_folderDiffMethod); break;
 			// List keys append one entry per line instead of replacing the field; that is how
 			// several lines with the same key form a list. Loading into an instance whose lists
 			// already hold entries, through Import or a second PerformLoad, adds to them and can

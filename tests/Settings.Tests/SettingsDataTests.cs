@@ -76,6 +76,7 @@ namespace Settings.Tests
 			settings.WindowWidth = 1234.567f;
 			settings.Font = "Courier New";
 			settings.TabHeaderStyle = SettingsData.HeaderStyle.PreferRightOnly;
+			settings.FolderDiffMethod = (FolderDiffMethod)1;
 			settings.TagChangesOptions = TagChangesOptions.IncludeRemovals | TagChangesOptions.ApplyToLeftSide;
 			settings.ErrorColor = SettingsData.ParseColor("#7F123456");
 			settings.RecentLeftPaths.Add(@"C:\left.txt");
@@ -88,6 +89,7 @@ namespace Settings.Tests
 			imported.Export(second, true);
 
 			Assert.Equal(File.ReadAllText(first), File.ReadAllText(second));
+			Assert.Equal((FolderDiffMethod)1, imported.FolderDiffMethod);
 			Assert.Equal(1234.567f, imported.WindowWidth);
 		}
 
@@ -218,6 +220,24 @@ namespace Settings.Tests
 			});
 
 			Assert.Equal(new[] { "TabSize", "Font" }, names);
+		}
+
+		[Fact]
+		public void TriggerAllPropertyChanged_RaisesEveryPersistedProperty()
+		{
+			var settings = new SettingsData();
+			var names = RaisedNames(settings, settings.TriggerAllPropertyChanged);
+
+			var fields = typeof(SettingsData).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+				.Where(field => field.GetCustomAttribute<SettingAttribute>() != null)
+				.ToList();
+			Assert.NotEmpty(fields);
+			foreach (var field in fields)
+			{
+				var property = char.ToUpperInvariant(field.Name[2]) + field.Name.Substring(3);
+				Assert.NotNull(typeof(SettingsData).GetProperty(property));
+				Assert.Contains(property, names);
+			}
 		}
 
 		[Fact]

@@ -101,6 +101,16 @@ namespace Settings.Tests
 		}
 
 		[Fact]
+		public void FolderDiffMethod_SurvivesSaveAndLoad()
+		{
+			var settings = SettingsData.Load();
+			settings.FolderDiffMethod = (FolderDiffMethod)1;
+			settings.Save();
+
+			Assert.Equal((FolderDiffMethod)1, SettingsData.Load().FolderDiffMethod);
+		}
+
+		[Fact]
 		public void RemoveSettingsFile_DeletesTheExeFile_OrTheWholeAppDataFolder()
 		{
 			File.WriteAllText(ExeFile, "FontSize: 15\n");
