@@ -3294,13 +3294,19 @@ namespace Diffinity
 			// An empty list makes the temporary-exclusion loop in PerformSave write nothing,
 			// without touching the permanent list.
 			m_temporaryExcludedFolderDiffPaths = new List<string>();
-			// FileShare.Read allows other processes to read while this one writes. Load's retry on
-			// IOException covers opening the file during such a write.
-			using (var stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.Read))
+			try
 			{
-				PerformSave(stream, bExportUnchangedProperties);
+				// FileShare.Read allows other processes to read while this one writes. Load's retry on
+				// IOException covers opening the file during such a write.
+				using (var stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.Read))
+				{
+					PerformSave(stream, bExportUnchangedProperties);
+				}
 			}
-			m_temporaryExcludedFolderDiffPaths = origFolderDiffExcludedPaths;
+			finally
+			{
+				m_temporaryExcludedFolderDiffPaths = origFolderDiffExcludedPaths;
+			}
 		}
 
 		/// <summary>
@@ -3369,7 +3375,7 @@ namespace Diffinity
 						if (CanWriteToFile(exe))
 						{
 							loadLocation = SaveLocation.Exe;
-							settings.InternalLoad(exe);
+							settings.InternalLoad(exe, true);
 						}
 						else // If exe config is read only, we save to appdata instead
 						{
@@ -3377,14 +3383,14 @@ namespace Diffinity
 							// Once an AppData file exists it holds those saves, and the read-only
 							// file is read only while no AppData copy exists yet.
 							if (File.Exists(appdata))
-								settings.InternalLoad(appdata);
+								settings.InternalLoad(appdata, true);
 							else
-								settings.InternalLoad(exe);
+								settings.InternalLoad(exe, true);
 						}
 					}
 					else if (File.Exists(appdata))
 					{
-						settings.InternalLoad(appdata);
+						settings.InternalLoad(appdata, true);
 					}
 					else
 					{
@@ -3432,9 +3438,10 @@ namespace Diffinity
 		
 		/// <summary>
 		/// LoadInProgress is true only while the file is read and is reset in finally, even when
-		/// opening the file throws. PerformLoad's error text is dropped here.
+		/// opening the file throws. PerformLoad's error text is dropped here. Errors opening the
+		/// file are swallowed unless bThrowErrors is set, which Load uses to retry.
 		/// </summary>
-		private void InternalLoad(string filename)
+		private void InternalLoad(string filename, bool bThrowErrors = false)
 		{
 			LoadInProgress = true;
 			try
@@ -3444,7 +3451,7 @@ namespace Diffinity
 					PerformLoad(stream, out string error);
 				}
 			}
-			catch (Exception)
+			catch (Exception) when (!bThrowErrors)
 			{
 				// ignore
 			}

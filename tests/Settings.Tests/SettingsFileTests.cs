@@ -70,6 +70,19 @@ namespace Settings.Tests
 		}
 
 		[Fact]
+		public void Load_RetriesWhileAnotherWriterHoldsTheFile()
+		{
+			File.WriteAllText(AppDataFile, "FontSize: 14\n");
+			var writer = new FileStream(AppDataFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+			var release = System.Threading.Tasks.Task.Delay(300).ContinueWith(t => writer.Dispose());
+
+			var settings = SettingsData.Load();
+
+			release.Wait();
+			Assert.Equal(14.0f, settings.FontSize);
+		}
+
+		[Fact]
 		public void Load_PrefersAWritableExeFile_AndSavesThere()
 		{
 			File.WriteAllText(AppDataFile, "FontSize: 14\n");
