@@ -962,8 +962,8 @@ namespace Diffinity
 					var split = entry.IndexOf('|');
 					if (split != -1)
 					{
-						var left = entry.Substring(0, split).ToString();
-						var right = entry.Substring(split + 1).ToString();
+						var left = entry.Substring(0, split);
+						var right = entry.Substring(split + 1);
 						recentDiffPaths.Add(new Tuple<string, string>(left, right));
 					}
 				}
